@@ -1,0 +1,19 @@
+using AdvNavBar;
+
+namespace AdvNavBarReg
+{
+  public class Unit
+  {
+    public static void Register()
+    {
+      string Page = "BRIRENEX";
+      Borland.Delphi.System.__na21253d601aa31a4612b438b[] Classes = new Borland.Delphi.System.__na21253d601aa31a4612b438b[1];
+      Classes[0] = TAdvNavBar.ClassRef.Instance;
+      Borland.Vcl.Classes.Unit.RegisterComponents(Page, Classes);
+      Borland.Vcl.Classes.Unit.RegisterClass(TAdvNavBarPanel.ClassRef.Instance);
+    }
+    public static void AdvNavBarReg()
+    {
+    }
+  }
+}
