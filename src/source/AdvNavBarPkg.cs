@@ -13,7 +13,7 @@ using Borland.Vcl.Types;
 
 namespace AdvNavBar
 {
-	public class TAdvNavBarPanelSection : TCollectionItem
+	public partial class TAdvNavBarPanelSection : TCollectionItem
 	{
 		internal int FHeight;
 		internal string FCaption;
@@ -83,7 +83,7 @@ namespace AdvNavBar
 		}
 	}
 
-	public class TAdvNavBarPanel : TCustomPanel
+	public partial class TAdvNavBarPanel : TCustomPanel
 	{
 		private const int CM_DESIGNHITTEST = 0xB01C;
 		private const int WM_SETCURSOR = 0x0020;
@@ -233,7 +233,7 @@ namespace AdvNavBar
 			}
 		}
 
-		protected internal override void MouseMove(TShiftState Shift, int X, int Y)
+		protected override void MouseMove(TShiftState Shift, int X, int Y)
 		{
 			base.MouseMove(Shift, X, Y);
 			if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0) && FSizing)
@@ -243,13 +243,13 @@ namespace AdvNavBar
 			}
 		}
 
-		protected internal override void MouseUp(TMouseButton Button, TShiftState Shift, int X, int Y)
+		protected override void MouseUp(TMouseButton Button, TShiftState Shift, int X, int Y)
 		{
 			base.MouseUp(Button, Shift, X, Y);
 			FSizing = false;
 		}
 
-		protected internal override void MouseDown(TMouseButton Button, TShiftState Shift, int X, int Y)
+		protected override void MouseDown(TMouseButton Button, TShiftState Shift, int X, int Y)
 		{
 			int H = 0;
 			base.MouseDown(Button, Shift, X, Y);
@@ -274,7 +274,7 @@ namespace AdvNavBar
 			}
 		}
 
-		protected internal override void ReadState(TReader Reader)
+		protected override void ReadState(TReader Reader)
 		{
 			base.ReadState(Reader);
 			if (Reader.Parent is TAdvNavBar) AdvNavBar = Reader.Parent as TAdvNavBar;
@@ -284,11 +284,11 @@ namespace AdvNavBar
 		{
 			TRect R = default(TRect);
 			if (object.Equals(FAdvNavBar, null)) throw (new Exception("No AdvNavBar is assigned."));
-			R = FAdvNavBar.GetClientRect();
+			R = FAdvNavBar.ClientRect;
 			base.SetBounds(R.Left, R.Top, R.Right - R.Left, R.Bottom - R.Top);
 		}
 
-		protected internal override void Paint()
+		protected override void Paint()
 		{
 			if (ColorTo == Borland.Vcl.Graphics.Unit.clNone)
 			{

@@ -19,7 +19,7 @@ using Borland.Delphi;
 namespace AdvNavBar {
   #region TAdvNavBar
 
-  public class TAdvNavBar : TCustomControl
+  public partial class TAdvNavBar : TCustomControl
   {
     internal TList FAdvNavBarPanel;
     internal TList FTempAdvNavBarPanel;
@@ -1189,7 +1189,10 @@ namespace AdvNavBar {
         SetAdvNavBarPanelPosition(FTempAdvNavBarPanel.get_Items(TempIndex) as TAdvNavBarPanel);
         FTempAdvNavBarPanel.Delete(TempIndex);
       }
-      ActiveTabIndex = FActiveTabIndex;
+      TempIndex = FActiveTabIndex;
+      FActiveTabIndex = -1;
+      ActiveTabIndex = TempIndex;
+      SetAllAdvNavBarPanelPosition();
       if ( FSpliterPosition != FTempSpliterPos )
         SpliterPosition = FTempSpliterPos;
       FSpliterInternalCall = false;
@@ -1286,7 +1289,7 @@ namespace AdvNavBar {
     public void InsertAdvNavBarPanel(TAdvNavBarPanel Value) {
       int Index;
 
-      if ( ((int)TComponentHelper.get_ComponentState(this) & 16) != 0 && ((int)TComponentHelper.get_ComponentState(this) & 1) == 0 ) {
+      if ( (((int)TComponentHelper.get_ComponentState(this) & 16) != 0 && ((int)TComponentHelper.get_ComponentState(this) & 1) == 0) || FPropertiesLoaded ) {
         Index = FAdvNavBarPanel.Add(Value);
         Value.FAdvNavBar = this;
         MoveSplitterInTabs(-1);

@@ -250,7 +250,7 @@ namespace AdvNavBar
         Instance = new ClassRef();
       }
 
-      public override object __n44d8890f883820620ec58307(TAdvNavBarPanel AOwner)
+      public virtual object __n44d8890f883820620ec58307(TAdvNavBarPanel AOwner)
       {
         return new TAdvNavBarPanelSections(AOwner);
       }

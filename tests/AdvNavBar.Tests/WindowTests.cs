@@ -1,0 +1,101 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using AdvNavBar;
+using Borland.Vcl.Forms;
+using Xunit;
+
+// Bar.nfm in a window: a 250x400 bar with 3 panels, 2 of them caption tabs (y 303-336 and 335-368) above the
+// bottom row (y 367-400); the splitter is at y 297-303 and the popup indicator at the row's right end.
+public class WindowTests
+{
+  [Fact]
+  public void PaintShowsTheStyleColours()
+  {
+    TForm Form = Vcl.Load();
+    TAdvNavBar Bar = Vcl.Bar(Form);
+    Bar.ActiveTabIndex = 0;
+    Vcl.Show(Form);
+    Vcl.Near(Bar.CaptionColor, Vcl.Pixel(Bar, 5, 1));
+    Vcl.Near(Bar.SplitterColor, Vcl.Pixel(Bar, 5, 297));
+    Vcl.Near(Bar.DefaultTabColor, Vcl.Pixel(Bar, 200, 336));
+    Vcl.Near(Bar.ActiveColor, Vcl.Pixel(Bar, 215, 368));
+    Vcl.Near(Bar.SectionColor, Vcl.Pixel(Bar.ActivePanel, 200, 1));
+    Form.Free();
+  }
+
+  [Fact]
+  public void ClicksOnCaptionTabsAndBottomButtonsActivateTheirPanelAndHoverShowsItsHint()
+  {
+    TForm Form = Vcl.Load();
+    TAdvNavBar Bar = Vcl.Bar(Form);
+    List<string> Changes = new List<string>();
+    Bar.OnChange += Sender => Changes.Add(Bar.ActivePanel.Caption);
+    Vcl.Show(Form);
+    Vcl.MoveTo(Bar, 215, 385);
+    Assert.Equal("Read mail", Bar.Hint);
+    Vcl.Click(Bar, 215, 385);
+    Vcl.Click(Bar, 200, 320);
+    Assert.Equal(new[] { "Mail", "Tasks" }, Changes);
+    Assert.True(Bar.ActivePanel.Visible);
+    Form.Free();
+  }
+
+  [Fact]
+  public void DraggingTheSplitterMovesTabsAndAFullBottomRowScrolls()
+  {
+    TForm Form = Vcl.Load();
+    TAdvNavBar Bar = Vcl.Bar(Form);
+    Bar.Width = 90;
+    List<string> Moves = new List<string>();
+    Bar.OnSpliterMove += (Sender, OldPosition, NewPosition) => Moves.Add(OldPosition + ">" + NewPosition);
+    Vcl.Show(Form);
+    Vcl.Drag(Bar, 45, 300, 265);
+    Assert.Equal(3, Bar.SpliterPosition);
+    Vcl.Drag(Bar, 45, 268, 300);
+    Assert.Equal(new[] { "2>3", "3>2" }, Moves);
+
+    // Down to no caption tab: the row of 90 pixels can't hold 3 buttons, so it scrolls.
+    Vcl.Drag(Bar, 45, 300, 365);
+    Assert.Equal(0, Bar.SpliterPosition);
+    Vcl.Click(Bar, 37, 385);
+    Assert.Equal(2, Bar.ActiveTabIndex);
+    Vcl.Click(Bar, 10, 385);
+    Vcl.Click(Bar, 37, 385);
+    Assert.Equal(1, Bar.ActiveTabIndex);
+    Form.Free();
+  }
+
+  [Fact]
+  public void PopupIndicatorClickRaisesOnPopupMenuClickUnlessTurnedOff()
+  {
+    TForm Form = Vcl.Load();
+    TAdvNavBar Bar = Vcl.Bar(Form);
+    int Clicks = 0;
+    Bar.OnPopupMenuClick += Sender => Clicks++;
+    Vcl.Show(Form);
+    Vcl.Click(Bar, 240, 385);
+    Assert.Equal(1, Clicks);
+    Bar.PopupIndicator = false;
+    Vcl.Click(Bar, 240, 385);
+    Assert.Equal(1, Clicks);
+    Form.Free();
+  }
+
+  [Fact]
+  public void EachStylePaintsItsOwnCaptionColour()
+  {
+    TForm Form = Vcl.Load();
+    TAdvNavBar Bar = Vcl.Bar(Form);
+    Vcl.Show(Form);
+    List<Color> Seen = new List<Color>();
+    foreach (TAdvNavBarStyle Style in new[] { TAdvNavBarStyle.esOffice2003Silver, TAdvNavBarStyle.esOffice2003Olive, TAdvNavBarStyle.esOffice2003Classic, TAdvNavBarStyle.esOffice2003Blue })
+    {
+      Bar.Style = Style;
+      Seen.Add(Vcl.Pixel(Bar, 5, 1));
+      Vcl.Near(Bar.CaptionColor, Seen.Last());
+    }
+    Assert.Equal(4, Seen.Distinct().Count());
+    Form.Free();
+  }
+}
