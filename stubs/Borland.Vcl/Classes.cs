@@ -65,7 +65,7 @@ namespace Borland.Vcl.Classes
   public enum TShiftState { ssShift = 1, ssAlt = 2, ssCtrl = 4, ssLeft = 8, ssRight = 16, ssMiddle = 32, ssDouble = 64 }
 
   [Flags]
-  public enum TComponentState { csLoading = 1, csReading = 2, csWriting = 4, csDestroying = 8, csDesigning = 16 }
+  public enum TComponentState { csLoading = 1, csDestroying = 8, csDesigning = 16 }
 
   public class TPersistent : MarshalByRefObject
   {
@@ -119,21 +119,6 @@ namespace Borland.Vcl.Classes
     {
       get { return FName; }
       set { FName = value; }
-    }
-
-    public TComponent Owner
-    {
-      get { return FOwner; }
-    }
-
-    public int ComponentCount
-    {
-      get { return FComponents.Count; }
-    }
-
-    public TComponent get_Components(int Index)
-    {
-      return FComponents[Index];
     }
 
     public TComponent FindComponent(string AName)

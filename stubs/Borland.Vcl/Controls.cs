@@ -197,7 +197,7 @@ namespace Borland.Vcl.Controls
 
     void UpdateHint()
     {
-      if (FToolTip == null) FToolTip = new ToolTip();
+      if (FToolTip == null) FToolTip = new ToolTip { ShowAlways = true };
       FToolTip.SetToolTip(FWindow, FShowHint ? FHint : null);
     }
 

@@ -96,8 +96,6 @@ namespace Borland.Vcl.Design
       FRoot.FComponentState |= TComponentState.csDesigning;
     }
 
-    public TForm Root { get { return FRoot; } }
-
     public void Open(string FormText)
     {
       new TReader(FormText).ReadRootComponent(FRoot);
@@ -119,7 +117,7 @@ namespace Borland.Vcl.Design
     }
 
     // The class name without its T, then the first free number: AdvNavBarPanel6.
-    public string UniqueName(string ClassName)
+    string UniqueName(string ClassName)
     {
       string Base = ClassName.StartsWith("T") ? ClassName.Substring(1) : ClassName;
       int i = 1;

@@ -95,4 +95,23 @@ public class LoadTests
     Assert.Null(Bar.Images);
     Form.Free();
   }
+
+  [Fact]
+  public void IndexesOutOfRangeAndPanelIndexAfterLoadAreIgnoredAndNoPanelLeavesNoneActive()
+  {
+    TForm Form = Vcl.Load();
+    TAdvNavBar Bar = Vcl.Bar(Form);
+    Bar.ActiveTabIndex = 3;
+    Assert.Equal(1, Bar.ActiveTabIndex);
+    Bar.ActivePanel.PanelIndex = 7;
+    Assert.Equal(1, Bar.ActivePanel.PanelIndex);
+    Bar.SpliterPosition = 10;
+    Assert.Equal(3, Bar.SpliterPosition);
+    Bar.ActiveTabIndex = -1;
+    Assert.Null(Bar.ActivePanel);
+    Bar.ActiveTabIndex = 0;
+    foreach (TAdvNavBarPanel P in Vcl.Panels(Bar)) P.AdvNavBar = null;
+    Assert.Null(Bar.ActivePanel);
+    Form.Free();
+  }
 }

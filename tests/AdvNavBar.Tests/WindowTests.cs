@@ -50,6 +50,8 @@ public class WindowTests
     List<string> Moves = new List<string>();
     Bar.OnSpliterMove += (Sender, OldPosition, NewPosition) => Moves.Add(OldPosition + ">" + NewPosition);
     Vcl.Show(Form);
+    Vcl.MoveTo(Bar, 45, 300);
+    Assert.Equal(Borland.Vcl.Forms.Unit.Screen.get_Cursors(-7), System.Windows.Forms.Control.FromHandle(Bar.Handle).Cursor.Handle);
     Vcl.Drag(Bar, 45, 300, 265);
     Assert.Equal(3, Bar.SpliterPosition);
     Vcl.Drag(Bar, 45, 268, 300);
