@@ -378,9 +378,9 @@ namespace Borland.Vcl.Classes
       TComponent Instance = FRoot;
       if (FLoaded.Count > 0)
       {
-        TClass C = Unit.FindClass(ClassName);
-        if (!(C is Borland.Vcl.Controls.TCustomControl.__ne1bc425ae503256f31391d25)) throw new Exception(ClassName + " is not a component class");
-        Instance = (C as Borland.Vcl.Controls.TCustomControl.__ne1bc425ae503256f31391d25).__n44d8890f883820620ec58307(FRoot) as TComponent;
+        Borland.Vcl.Controls.TCustomControl.__ne1bc425ae503256f31391d25 C = Unit.FindClass(ClassName) as Borland.Vcl.Controls.TCustomControl.__ne1bc425ae503256f31391d25;
+        if (C == null) throw new Exception(ClassName + " is not a component class");
+        Instance = C.__n44d8890f883820620ec58307(FRoot) as TComponent;
       }
       Instance.FComponentState |= TComponentState.csLoading;
       Instance.Name = Name;

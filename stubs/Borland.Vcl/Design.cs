@@ -35,7 +35,7 @@ namespace Borland.Vcl.Design.DesignIntf
     // The editor registered for the component's class or the nearest class it derives from.
     public static TDefaultEditor GetComponentEditor(Component Component, IDesigner Designer)
     {
-      TDefaultEditor.__nf1fa68e3a089feab30addd2b Editor = TDefaultEditor.__nf1fa68e3a089feab30addd2b.__nb235c1e93c71e7796b98d39c;
+      TDefaultEditor.__nf1fa68e3a089feab30addd2b Editor = null;
       for (Type T = Component.GetType(); T != null; T = T.BaseType)
         if (FEditors.TryGetValue(T, out Editor)) break;
       return (Editor ?? TDefaultEditor.__nf1fa68e3a089feab30addd2b.__nb235c1e93c71e7796b98d39c).__n44d8890f883820620ec58307(Component, Designer) as TDefaultEditor;
