@@ -416,6 +416,12 @@ namespace Borland.Vcl.Classes
       object Value;
       if (V.StartsWith("'")) Value = V.Substring(1, V.Length - 2).Replace("''", "'");
       else if (T == typeof(bool)) Value = bool.Parse(V);
+      else if (V == "[")
+      {
+        long Set = 0;
+        for (string N = Next(); N != "]"; N = Next()) if (N != ",") Set |= Convert.ToInt64(Enum.Parse(T, N));
+        Value = Enum.ToObject(T, Set);
+      }
       else if (T.IsEnum) Value = char.IsLetter(V[0]) ? Enum.Parse(T, V) : Enum.ToObject(T, long.Parse(V));
       else Value = Convert.ChangeType(long.Parse(V), T);
       P.SetValue(Instance, Value);

@@ -20,7 +20,7 @@ namespace Borland.Vcl.Messages
 
   public class Unit
   {
-    public const int WM_SIZE = 0x0005, WM_ERASEBKGND = 0x0014, WM_SETCURSOR = 0x0020;
+    public const int WM_SIZE = 0x0005, WM_ERASEBKGND = 0x0014, WM_SETCURSOR = 0x0020, WM_CONTEXTMENU = 0x007B;
     public const int CM_MOUSELEAVE = 0xB014, CM_DESIGNHITTEST = 0xB01C;
   }
 }
@@ -92,8 +92,9 @@ namespace Borland.Vcl.Controls
 
   public enum TAlign { alNone, alTop, alBottom, alLeft, alRight, alClient, alCustom }
 
+  // Valued as System.Windows.Forms' AnchorStyles, which the control's window is given.
   [Flags]
-  public enum TAnchors { akLeft = 1, akTop = 2, akRight = 4, akBottom = 8 }
+  public enum TAnchors { akLeft = AnchorStyles.Left, akTop = AnchorStyles.Top, akRight = AnchorStyles.Right, akBottom = AnchorStyles.Bottom }
 
   [Flags]
   public enum TControlStyle { csNoDesignVisible = 0x400 }
@@ -132,11 +133,12 @@ namespace Borland.Vcl.Controls
     internal bool FShowHint;
     internal TColor FColor = (TColor)(-16777201);
     internal TFont FFont = new TFont();
+    TAlign FAlign;
+    TAnchors FAnchors = TAnchors.akLeft | TAnchors.akTop;
+    static readonly DockStyle[] FDocks = { DockStyle.None, DockStyle.Top, DockStyle.Bottom, DockStyle.Left, DockStyle.Right, DockStyle.Fill, DockStyle.None };
 
     public TControlStyle ControlStyle;
     public TCursor Cursor;
-    public TAlign Align;
-    public TAnchors Anchors = TAnchors.akLeft | TAnchors.akTop;
     public TSizeConstraints Constraints = new TSizeConstraints();
 
     public TControl(Component AOwner) : base(AOwner)
@@ -164,6 +166,25 @@ namespace Borland.Vcl.Controls
       if (FParent != null) FParent.FControls.Add(this);
       FWindow.Parent = FParent == null ? null : FParent.FWindow;
       FWindow.BringToFront();
+    }
+
+    public TAlign Align
+    {
+      get { return FAlign; }
+      set { FAlign = value; SetAnchoring(); }
+    }
+
+    public TAnchors Anchors
+    {
+      get { return FAnchors; }
+      set { FAnchors = value; SetAnchoring(); }
+    }
+
+    // An aligned control docks in its parent, as VCL aligns it; an unaligned one keeps the distances to its anchored edges.
+    void SetAnchoring()
+    {
+      FWindow.Dock = FDocks[(int)FAlign];
+      if (FWindow.Dock == DockStyle.None) FWindow.Anchor = (AnchorStyles)FAnchors;
     }
 
     public int Left { get { return FWindow.Left; } set { SetBounds(value, Top, Width, Height); } }
@@ -254,14 +275,14 @@ namespace Borland.Vcl.Controls
     protected TMouseEvent OnMouseDown { get; set; }
     protected TMouseMoveEvent OnMouseMove { get; set; }
     protected TMouseEvent OnMouseUp { get; set; }
-    protected TNotifyEvent OnClick { get; set; }
-    protected TNotifyEvent OnDblClick { get; set; }
+    protected internal TNotifyEvent OnClick { get; set; }
+    protected internal TNotifyEvent OnDblClick { get; set; }
     protected TDragDropEvent OnDragDrop { get; set; }
     protected TDragOverEvent OnDragOver { get; set; }
     protected TStartDragEvent OnStartDrag { get; set; }
-    protected TContextPopupEvent OnContextPopup { get; set; }
+    protected internal TContextPopupEvent OnContextPopup { get; set; }
     protected TNotifyEvent OnResize { get; set; }
-    protected TCanResizeEvent OnCanResize { get; set; }
+    protected internal TCanResizeEvent OnCanResize { get; set; }
 
     // What VCL stores in a form file: with no Parent* properties here, each of these is always stored.
     protected bool stored_Color() { return true; }
@@ -335,11 +356,11 @@ namespace Borland.Vcl.Controls
       return FControls[Index];
     }
 
-    protected TNotifyEvent OnEnter { get; set; }
-    protected TNotifyEvent OnExit { get; set; }
-    protected TKeyEvent OnKeyDown { get; set; }
-    protected TKeyPressEvent OnKeyPress { get; set; }
-    protected TKeyEvent OnKeyUp { get; set; }
+    protected internal TNotifyEvent OnEnter { get; set; }
+    protected internal TNotifyEvent OnExit { get; set; }
+    protected internal TKeyEvent OnKeyDown { get; set; }
+    protected internal TKeyPressEvent OnKeyPress { get; set; }
+    protected internal TKeyEvent OnKeyUp { get; set; }
 
     // Screen.Cursor, when set, wins over the control's own Cursor.
     [MessageMethod(Borland.Vcl.Messages.Unit.WM_SETCURSOR)]
@@ -409,17 +430,21 @@ namespace Borland.Vcl.Controls
     }
   }
 
-  // The System.Windows.Forms window of a control: hands its size, painting and mouse on to the control
-  // as VCL's messages, and under the form designer lets the control have only the mouse it asks for.
+  // The System.Windows.Forms window of a control: hands its size, painting, mouse, keys and focus on to
+  // the control as VCL's messages and events, and under the form designer lets the control have only the
+  // mouse it asks for.
   internal class TWindow : Control
   {
     internal static TWindow FMouseWindow;
     internal TControl FControl;
     bool FDesignMouse;
+    bool FClicked;
 
+    // A TWinControl's TabStop is False: the form gives it no focus when shown.
     public TWindow(TControl AControl)
     {
       FControl = AControl;
+      TabStop = false;
       SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.ResizeRedraw, true);
     }
 
@@ -440,6 +465,14 @@ namespace Borland.Vcl.Controls
     {
       base.OnHandleCreated(e);
       Perform(Borland.Vcl.Messages.Unit.WM_SIZE, new TWMSize());
+    }
+
+    // As VCL's TControl.SetBounds (and so its alignment), a change of size is asked of OnCanResize first.
+    protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+    {
+      bool Resize = true;
+      if ((width != Width || height != Height) && FControl.OnCanResize != null) FControl.OnCanResize(FControl, ref width, ref height, ref Resize);
+      if (Resize) base.SetBoundsCore(x, y, width, height, specified);
     }
 
     protected override void OnSizeChanged(EventArgs e)
@@ -464,6 +497,53 @@ namespace Borland.Vcl.Controls
       Perform(Borland.Vcl.Messages.Unit.CM_MOUSELEAVE, new TMessage());
     }
 
+    protected override void OnEnter(EventArgs e) { base.OnEnter(e); Notify((FControl as TWinControl).OnEnter); }
+    protected override void OnLeave(EventArgs e) { base.OnLeave(e); Notify((FControl as TWinControl).OnExit); }
+    protected override void OnKeyDown(KeyEventArgs e) { base.OnKeyDown(e); Key((FControl as TWinControl).OnKeyDown, e); }
+    protected override void OnKeyUp(KeyEventArgs e) { base.OnKeyUp(e); Key((FControl as TWinControl).OnKeyUp, e); }
+
+    protected override void OnKeyPress(KeyPressEventArgs e)
+    {
+      base.OnKeyPress(e);
+      char Key = e.KeyChar;
+      if ((FControl as TWinControl).OnKeyPress != null) (FControl as TWinControl).OnKeyPress(FControl, ref Key);
+    }
+
+    void Notify(TNotifyEvent Event)
+    {
+      if (Event != null) Event(FControl);
+    }
+
+    // OnKeyDown and OnKeyUp get the virtual-key code.
+    void Key(TKeyEvent Event, KeyEventArgs e)
+    {
+      ushort Key = (ushort)e.KeyValue;
+      if (Event != null) Event(FControl, ref Key, KeyShift());
+    }
+
+    static TShiftState KeyShift()
+    {
+      TShiftState Shift = 0;
+      if ((ModifierKeys & Keys.Shift) != 0) Shift |= TShiftState.ssShift;
+      if ((ModifierKeys & Keys.Alt) != 0) Shift |= TShiftState.ssAlt;
+      if ((ModifierKeys & Keys.Control) != 0) Shift |= TShiftState.ssCtrl;
+      return Shift;
+    }
+
+    // WM_CONTEXTMENU comes after a right click; OnContextPopup gets the mouse position in the control, and
+    // what it leaves unhandled goes on to the parent. The designer has the right click for its verbs.
+    protected override void WndProc(ref Message m)
+    {
+      if (m.Msg == Borland.Vcl.Messages.Unit.WM_CONTEXTMENU && (FControl.FComponentState & TComponentState.csDesigning) == 0 && FControl.OnContextPopup != null)
+      {
+        bool Handled = false;
+        long P = m.LParam.ToInt64();
+        FControl.OnContextPopup(FControl, FControl.ScreenToClient(Borland.Vcl.Types.Unit.Point((short)P, (short)(P >> 16))), ref Handled);
+        if (Handled) return;
+      }
+      base.WndProc(ref m);
+    }
+
     protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); Mouse(0, e); }
     protected override void OnMouseMove(MouseEventArgs e) { base.OnMouseMove(e); Mouse(1, e); }
     protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); Mouse(2, e); }
@@ -471,10 +551,7 @@ namespace Borland.Vcl.Controls
     void Mouse(int Kind, MouseEventArgs e)
     {
       TMouseButton Button = e.Button == MouseButtons.Right ? TMouseButton.mbRight : e.Button == MouseButtons.Middle ? TMouseButton.mbMiddle : TMouseButton.mbLeft;
-      TShiftState Shift = 0;
-      if ((ModifierKeys & Keys.Shift) != 0) Shift |= TShiftState.ssShift;
-      if ((ModifierKeys & Keys.Alt) != 0) Shift |= TShiftState.ssAlt;
-      if ((ModifierKeys & Keys.Control) != 0) Shift |= TShiftState.ssCtrl;
+      TShiftState Shift = KeyShift();
       if ((MouseButtons & MouseButtons.Left) != 0) Shift |= TShiftState.ssLeft;
       if ((MouseButtons & MouseButtons.Right) != 0) Shift |= TShiftState.ssRight;
       if ((MouseButtons & MouseButtons.Middle) != 0) Shift |= TShiftState.ssMiddle;
@@ -496,11 +573,24 @@ namespace Borland.Vcl.Controls
         }
         FDesignMouse = Kind == 0;
       }
+      // As VCL: the left button's second press is a double click; a release over the control after a single
+      // press is a click, raised before OnMouseUp.
+      if (Kind == 0 && Button == TMouseButton.mbLeft)
+      {
+        FClicked = e.Clicks == 1;
+        if (!FClicked)
+        {
+          Shift |= TShiftState.ssDouble;
+          Notify(FControl.OnDblClick);
+        }
+      }
       if (Kind == 0) FControl.MouseDown(Button, Shift, e.X, e.Y);
       else if (Kind == 1) FControl.MouseMove(Shift, e.X, e.Y);
       else
       {
         FDesignMouse = false;
+        if (Button == TMouseButton.mbLeft && FClicked && ClientRectangle.Contains(e.Location)) Notify(FControl.OnClick);
+        if (Button == TMouseButton.mbLeft) FClicked = false;
         FControl.MouseUp(Button, Shift, e.X, e.Y);
       }
       if (FControl is TCustomControl) (FControl as TCustomControl).ReleaseCanvas();

@@ -100,4 +100,59 @@ public class WindowTests
     Assert.Equal(4, Seen.Distinct().Count());
     Form.Free();
   }
+
+  [Fact]
+  public void ABarAlignedLeftFollowsItsFormClicksReachAPanelAndOnCanResizeCanSayNo()
+  {
+    TForm Form = Vcl.Load(Vcl.FormText.Replace("ActiveTabIndex = 1", "Align = alLeft\n    ActiveTabIndex = 1"));
+    TAdvNavBar Bar = Vcl.Bar(Form);
+    List<string> Clicks = new List<string>();
+    Bar.ActivePanel.OnClick = Sender => Clicks.Add((Sender as TAdvNavBarPanel).Caption);
+    Vcl.Show(Form);
+    int Height = Bar.Height, PanelHeight = Bar.ActivePanel.Height;
+    Form.Height += 60;
+    Vcl.Pump();
+    Assert.Equal(Height + 60, Bar.Height);
+    Assert.Equal(PanelHeight + 60, Bar.ActivePanel.Height);
+    Vcl.Click(Bar.ActivePanel, 100, 100);
+    Assert.Equal(new[] { "Calendar" }, Clicks);
+    Bar.set_OnCanResize((object Sender, ref int NewWidth, ref int NewHeight, ref bool Resize) => Resize = false);
+    Bar.Width = 120;
+    Assert.Equal(250, Bar.Width);
+    Form.Free();
+  }
+
+  // Anchored to the bottom, the bar keeps its distance to the form's bottom edge.
+  // A right click is no click: OnContextPopup gets the position in the panel, and only what the panel leaves
+  // unhandled goes on to the bar. A double click raises OnDblClick; the clicked panel has the focus and the keys, as
+  // virtual-key codes, until the focus leaves it.
+  [Fact]
+  public void AnchorsFromTheFormFileAndTheMouseKeyAndFocusEventsReachTheirControl()
+  {
+    TForm Form = Vcl.Load(Vcl.FormText.Replace("ActiveTabIndex = 1", "Anchors = [akLeft, akTop, akBottom]\n    ActiveTabIndex = 1"));
+    TAdvNavBar Bar = Vcl.Bar(Form);
+    TAdvNavBarPanel Panel = Bar.ActivePanel;
+    List<string> Events = new List<string>();
+    Panel.OnClick = Sender => Events.Add("click");
+    Panel.OnDblClick = Sender => Events.Add("dblclick");
+    Panel.OnContextPopup = (object Sender, Borland.Vcl.Types.TPoint Pos, ref bool Handled) => { Events.Add("panel popup " + Pos.X + "," + Pos.Y); Handled = Pos.Y > 150; };
+    Bar.set_OnContextPopup((object Sender, Borland.Vcl.Types.TPoint Pos, ref bool Handled) => { Events.Add("bar popup " + Pos.X + "," + Pos.Y); Handled = true; });
+    Panel.OnEnter = Sender => Events.Add("enter");
+    Panel.OnExit = Sender => Events.Add("exit");
+    Panel.OnKeyDown = (object Sender, ref ushort Key, Borland.Vcl.Classes.TShiftState Shift) => Events.Add("down " + Key + " " + Shift);
+    Panel.OnKeyPress = (object Sender, ref char Key) => Events.Add("press " + Key);
+    Vcl.Show(Form);
+    Form.Height += 60;
+    Vcl.Pump();
+    Assert.Equal(460, Bar.Height);
+    Vcl.MoveTo(Panel, 100, 100);
+    Vcl.Mouse("click 3");
+    Vcl.MoveTo(Panel, 100, 200);
+    Vcl.Mouse("click 3");
+    Vcl.Mouse("click --repeat 2 --delay 80 1");
+    Vcl.Mouse("key shift+a");
+    Vcl.Click(Bar, 200, 10);
+    Assert.Equal(new[] { "panel popup 100,100", "bar popup 101,127", "panel popup 100,200", "enter", "click", "dblclick", "down 16 ssShift", "down 65 ssShift", "press A", "exit" }, Events);
+    Form.Free();
+  }
 }
