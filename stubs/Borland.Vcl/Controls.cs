@@ -589,8 +589,11 @@ namespace Borland.Vcl.Controls
       else
       {
         FDesignMouse = false;
-        if (Button == TMouseButton.mbLeft && FClicked && ClientRectangle.Contains(e.Location)) Notify(FControl.OnClick);
-        if (Button == TMouseButton.mbLeft) FClicked = false;
+        if (Button == TMouseButton.mbLeft)
+        {
+          if (FClicked && ClientRectangle.Contains(e.Location)) Notify(FControl.OnClick);
+          FClicked = false;
+        }
         FControl.MouseUp(Button, Shift, e.X, e.Y);
       }
       if (FControl is TCustomControl) (FControl as TCustomControl).ReleaseCanvas();
