@@ -518,7 +518,7 @@ namespace AdvNavBar {
         CurPos = FSpliterPosition;
         if ( TabCount < 0 )	{
           if ( FSeparatorLine < 27+CaptionTabHeight+3+2+MinClientHeight )
-            return ResultValue;
+            TabCount = 0;
           MoveCount = FAdvNavBarPanel.Count - FDisplayCaptionTabsCount;
           if ( MoveCount <= 0 )
             return ResultValue;
@@ -548,7 +548,8 @@ namespace AdvNavBar {
         if ( FScroller.Visible ) {
           if ( GetFixedTabButtonMaxCount() >= FAdvNavBarPanel.Count-FDisplayCaptionTabsCount )
             HideScrollButtons();
-          FScroller.Position = FScroller.Min;
+          if ( ResultValue > 0 )
+            FScroller.Position = FScroller.Min;
           FScroller.Max = FAdvNavBarPanel.Count-FDisplayCaptionTabsCount-GetFixedTabButtonCount();
         }
         else if ( GetFixedTabButtonMaxCount() < FAdvNavBarPanel.Count-FDisplayCaptionTabsCount )
@@ -1312,6 +1313,8 @@ namespace AdvNavBar {
       MoveSplitterInTabs(1);
       FAdvNavBarPanel.Remove(Value);
       Value.FAdvNavBar = null;
+      if ( object.Equals(SelPanel,FActivePanel) )
+        FActiveTabIndex = FAdvNavBarPanel.IndexOf(SelPanel);
       ActivePanel = SelPanel;
      Invalidate();
     }

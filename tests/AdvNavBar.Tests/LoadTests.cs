@@ -89,6 +89,11 @@ public class LoadTests
     Assert.Equal(2, Vcl.Panels(Bar).Count);
     Assert.Same(Added, Bar.ActivePanel);
 
+    // Removing a panel before the active one leaves that one active, at its new index.
+    Vcl.Panels(Bar)[0].AdvNavBar = null;
+    Assert.Equal(0, Bar.ActiveTabIndex);
+    Assert.Same(Added, Bar.ActivePanel);
+
     TCustomImageList Images = new TCustomImageList(Form);
     Bar.Images = Images;
     Images.Free();

@@ -66,6 +66,24 @@ public class WindowTests
     Vcl.Click(Bar, 37, 385);
     Assert.Equal(1, Bar.ActiveTabIndex);
     Form.Free();
+
+    // In a bar of 200 pixels the splitter can go no higher: panels added at run time join the bottom row, which scrolls.
+    Form = Vcl.Load();
+    Bar = Vcl.Bar(Form);
+    Bar.Width = 90;
+    Bar.Height = 200;
+    Vcl.Show(Form);
+    new TAdvNavBarPanel(Form).AdvNavBar = Bar;
+    new TAdvNavBarPanel(Form).AdvNavBar = Bar;
+    Vcl.Click(Bar, 10, 185);
+    Vcl.Click(Bar, 10, 185);
+    Vcl.Click(Bar, 37, 185);
+    Assert.Equal(0, Bar.ActiveTabIndex);
+    // Dragging it higher all the same leaves the row where it was scrolled.
+    Vcl.Drag(Bar, 45, 100, 40);
+    Vcl.Click(Bar, 37, 185);
+    Assert.Equal(0, Bar.ActiveTabIndex);
+    Form.Free();
   }
 
   [Fact]
