@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using TClass = Borland.Delphi.System.__na21253d601aa31a4612b438b;
+using Borland.Delphi.System;
 
 namespace Borland.Vcl.Types
 {
@@ -241,16 +241,16 @@ namespace Borland.Vcl.Classes
       base.Destroy();
     }
 
-    public class __n60825413b35711fca7359582 : TClass
+    public class ClassRef : TClass
     {
-      public static __n60825413b35711fca7359582 __nb235c1e93c71e7796b98d39c = new __n60825413b35711fca7359582();
+      public static ClassRef Instance = new ClassRef();
 
-      public __n60825413b35711fca7359582()
+      public ClassRef()
       {
         FInstanceTypeHandle = typeof(TCollectionItem).TypeHandle;
       }
 
-      public virtual object __n44d8890f883820620ec58307(TCollection Collection)
+      public virtual object Create(TCollection Collection)
       {
         return new TCollectionItem(Collection);
       }
@@ -260,9 +260,9 @@ namespace Borland.Vcl.Classes
   public class TCollection : TPersistent
   {
     internal List<TCollectionItem> FItems = new List<TCollectionItem>();
-    internal TCollectionItem.__n60825413b35711fca7359582 FItemClass;
+    internal TCollectionItem.ClassRef FItemClass;
 
-    public TCollection(TCollectionItem.__n60825413b35711fca7359582 ItemClass)
+    public TCollection(TCollectionItem.ClassRef ItemClass)
     {
       FItemClass = ItemClass;
     }
@@ -279,7 +279,7 @@ namespace Borland.Vcl.Classes
 
     public TCollectionItem Add()
     {
-      return FItemClass.__n44d8890f883820620ec58307(this) as TCollectionItem;
+      return FItemClass.Create(this) as TCollectionItem;
     }
 
     public MarshalByRefObject Owner()
@@ -293,11 +293,11 @@ namespace Borland.Vcl.Classes
       base.Destroy();
     }
 
-    public class __n9b6f30f05d18bef4c68d63d9 : TClass
+    public class ClassRef : TClass
     {
-      public static __n9b6f30f05d18bef4c68d63d9 __nb235c1e93c71e7796b98d39c = new __n9b6f30f05d18bef4c68d63d9();
+      public static ClassRef Instance = new ClassRef();
 
-      public __n9b6f30f05d18bef4c68d63d9()
+      public ClassRef()
       {
         FInstanceTypeHandle = typeof(TCollection).TypeHandle;
       }
@@ -378,9 +378,9 @@ namespace Borland.Vcl.Classes
       TComponent Instance = FRoot;
       if (FLoaded.Count > 0)
       {
-        Borland.Vcl.Controls.TCustomControl.__ne1bc425ae503256f31391d25 C = Unit.FindClass(ClassName) as Borland.Vcl.Controls.TCustomControl.__ne1bc425ae503256f31391d25;
+        Borland.Vcl.Controls.TCustomControl.ClassRef C = Unit.FindClass(ClassName) as Borland.Vcl.Controls.TCustomControl.ClassRef;
         if (C == null) throw new Exception(ClassName + " is not a component class");
-        Instance = C.__n44d8890f883820620ec58307(FRoot) as TComponent;
+        Instance = C.Create(FRoot) as TComponent;
       }
       Instance.FComponentState |= TComponentState.csLoading;
       Instance.Name = Name;

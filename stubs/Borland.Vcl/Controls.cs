@@ -9,7 +9,6 @@ using Borland.Vcl.Classes;
 using Borland.Vcl.Graphics;
 using Borland.Vcl.Messages;
 using Borland.Vcl.Types;
-using TClass = Borland.Delphi.System.__na21253d601aa31a4612b438b;
 
 namespace Borland.Vcl.Messages
 {
@@ -414,16 +413,16 @@ namespace Borland.Vcl.Controls
       FCanvas.ReleaseWindowGraphics();
     }
 
-    public class __ne1bc425ae503256f31391d25 : TClass
+    public class ClassRef : TClass
     {
-      public static __ne1bc425ae503256f31391d25 __nb235c1e93c71e7796b98d39c = new __ne1bc425ae503256f31391d25();
+      public static ClassRef Instance = new ClassRef();
 
-      public __ne1bc425ae503256f31391d25()
+      public ClassRef()
       {
         FInstanceTypeHandle = typeof(TCustomControl).TypeHandle;
       }
 
-      public virtual object __n44d8890f883820620ec58307(Component AOwner)
+      public virtual object Create(Component AOwner)
       {
         return new TCustomControl(AOwner);
       }
@@ -616,11 +615,11 @@ namespace Borland.Vcl.ExtCtrls
       BevelOuter = TBevelCut.bvRaised;
     }
 
-    public class __nde9186c65e245920356fb073 : TCustomControl.__ne1bc425ae503256f31391d25
+    public new class ClassRef : TCustomControl.ClassRef
     {
-      public static new __nde9186c65e245920356fb073 __nb235c1e93c71e7796b98d39c = new __nde9186c65e245920356fb073();
+      public static new ClassRef Instance = new ClassRef();
 
-      public __nde9186c65e245920356fb073()
+      public ClassRef()
       {
         FInstanceTypeHandle = typeof(TCustomPanel).TypeHandle;
       }

@@ -4,11 +4,11 @@ using global::System.Reflection;
 
 namespace Borland.Delphi.System
 {
-  // TClass: the metaclass of a Delphi class; each class's nested ClassRef derives from it.
-  public class __na21253d601aa31a4612b438b
+  // The metaclass of a Delphi class; each class's nested ClassRef derives from it.
+  public class TClass
   {
     protected internal global::System.RuntimeTypeHandle FInstanceTypeHandle;
-    protected internal __na21253d601aa31a4612b438b FClassParent;
+    protected internal TClass FClassParent;
 
     public global::System.Type InstanceType()
     {

@@ -10,7 +10,7 @@ using Borland.Vcl.Controls;
 using Borland.Vcl.Design.DesignEditors;
 using Borland.Vcl.Design.DesignIntf;
 using Borland.Vcl.Forms;
-using TClass = Borland.Delphi.System.__na21253d601aa31a4612b438b;
+using Borland.Delphi.System;
 
 namespace Borland.Vcl.Design.DesignIntf
 {
@@ -25,20 +25,20 @@ namespace Borland.Vcl.Design.DesignIntf
 
   public class Unit
   {
-    static Dictionary<Type, TDefaultEditor.__nf1fa68e3a089feab30addd2b> FEditors = new Dictionary<Type, TDefaultEditor.__nf1fa68e3a089feab30addd2b>();
+    static Dictionary<Type, TDefaultEditor.ClassRef> FEditors = new Dictionary<Type, TDefaultEditor.ClassRef>();
 
     public static void RegisterComponentEditor(TClass ComponentClass, TClass ComponentEditor)
     {
-      FEditors[ComponentClass.InstanceType()] = ComponentEditor as TDefaultEditor.__nf1fa68e3a089feab30addd2b;
+      FEditors[ComponentClass.InstanceType()] = ComponentEditor as TDefaultEditor.ClassRef;
     }
 
     // The editor registered for the component's class or the nearest class it derives from.
     public static TDefaultEditor GetComponentEditor(Component Component, IDesigner Designer)
     {
-      TDefaultEditor.__nf1fa68e3a089feab30addd2b Editor = null;
+      TDefaultEditor.ClassRef Editor = null;
       for (Type T = Component.GetType(); T != null; T = T.BaseType)
         if (FEditors.TryGetValue(T, out Editor)) break;
-      return (Editor ?? TDefaultEditor.__nf1fa68e3a089feab30addd2b.__nb235c1e93c71e7796b98d39c).__n44d8890f883820620ec58307(Component, Designer) as TDefaultEditor;
+      return (Editor ?? TDefaultEditor.ClassRef.Instance).Create(Component, Designer) as TDefaultEditor;
     }
   }
 }
@@ -63,16 +63,16 @@ namespace Borland.Vcl.Design.DesignEditors
     public virtual string GetVerb(int Index) { return null; }
     public virtual int GetVerbCount() { return 0; }
 
-    public class __nf1fa68e3a089feab30addd2b : TClass
+    public class ClassRef : TClass
     {
-      public static __nf1fa68e3a089feab30addd2b __nb235c1e93c71e7796b98d39c = new __nf1fa68e3a089feab30addd2b();
+      public static ClassRef Instance = new ClassRef();
 
-      public __nf1fa68e3a089feab30addd2b()
+      public ClassRef()
       {
         FInstanceTypeHandle = typeof(TDefaultEditor).TypeHandle;
       }
 
-      public virtual object __n44d8890f883820620ec58307(Component AComponent, IDesigner ADesigner)
+      public virtual object Create(Component AComponent, IDesigner ADesigner)
       {
         return new TDefaultEditor(AComponent, ADesigner);
       }
@@ -109,7 +109,7 @@ namespace Borland.Vcl.Design
 
     public Component CreateComponent(TClass ComponentClass, Component Parent, int Left, int Top, int Width, int Height)
     {
-      TControl Result = (ComponentClass as TCustomControl.__ne1bc425ae503256f31391d25).__n44d8890f883820620ec58307(FRoot) as TControl;
+      TControl Result = (ComponentClass as TCustomControl.ClassRef).Create(FRoot) as TControl;
       Result.Name = UniqueName(ComponentClass.ClassName());
       Result.Parent = Parent as TWinControl;
       Result.SetBounds(Left, Top, Width, Height);

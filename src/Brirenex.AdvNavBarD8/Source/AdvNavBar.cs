@@ -172,7 +172,7 @@ namespace AdvNavBar
 
     [System.Runtime.InteropServices.ComVisible(false)]
     [CLSCompliant(false)]
-    public class ClassRef : Borland.Delphi.System.__na21253d601aa31a4612b438b
+    public class ClassRef : Borland.Delphi.System.TClass
     {
       public static ClassRef Instance;
 
@@ -186,7 +186,7 @@ namespace AdvNavBar
         Instance = new ClassRef();
       }
 
-      public virtual object __n44d8890f883820620ec58307()
+      public virtual object Create()
       {
         return new TExchangeScroller();
       }
@@ -197,14 +197,14 @@ namespace AdvNavBar
   {
     [CLSCompliant(false)]
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class ClassRef : Borland.Vcl.Classes.TCollectionItem.__n60825413b35711fca7359582
+    public class ClassRef : Borland.Vcl.Classes.TCollectionItem.ClassRef
     {
       public static ClassRef Instance;
 
       public ClassRef()
       {
         FInstanceTypeHandle = typeof(TAdvNavBarPanelSection).TypeHandle;
-        FClassParent = Borland.Vcl.Classes.TCollectionItem.__n60825413b35711fca7359582.__nb235c1e93c71e7796b98d39c;
+        FClassParent = Borland.Vcl.Classes.TCollectionItem.ClassRef.Instance;
       }
 
       static ClassRef()
@@ -212,7 +212,7 @@ namespace AdvNavBar
         Instance = new ClassRef();
       }
 
-      public override object __n44d8890f883820620ec58307(Borland.Vcl.Classes.TCollection Collection)
+      public override object Create(Borland.Vcl.Classes.TCollection Collection)
       {
         return new TAdvNavBarPanelSection(Collection);
       }
@@ -235,14 +235,14 @@ namespace AdvNavBar
 
     [System.Runtime.InteropServices.ComVisible(false)]
     [CLSCompliant(false)]
-    public class ClassRef : Borland.Vcl.Classes.TCollection.__n9b6f30f05d18bef4c68d63d9
+    public class ClassRef : Borland.Vcl.Classes.TCollection.ClassRef
     {
       public static ClassRef Instance;
 
       public ClassRef()
       {
         FInstanceTypeHandle = typeof(TAdvNavBarPanelSections).TypeHandle;
-        FClassParent = Borland.Vcl.Classes.TCollection.__n9b6f30f05d18bef4c68d63d9.__nb235c1e93c71e7796b98d39c;
+        FClassParent = Borland.Vcl.Classes.TCollection.ClassRef.Instance;
       }
 
       static ClassRef()
@@ -250,7 +250,7 @@ namespace AdvNavBar
         Instance = new ClassRef();
       }
 
-      public virtual object __n44d8890f883820620ec58307(TAdvNavBarPanel AOwner)
+      public virtual object Create(TAdvNavBarPanel AOwner)
       {
         return new TAdvNavBarPanelSections(AOwner);
       }
@@ -261,14 +261,14 @@ namespace AdvNavBar
   {
     [CLSCompliant(false)]
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class ClassRef : Borland.Vcl.ExtCtrls.TCustomPanel.__nde9186c65e245920356fb073
+    public class ClassRef : Borland.Vcl.ExtCtrls.TCustomPanel.ClassRef
     {
       public static ClassRef Instance;
 
       public ClassRef()
       {
         FInstanceTypeHandle = typeof(TAdvNavBarPanel).TypeHandle;
-        FClassParent = Borland.Vcl.ExtCtrls.TCustomPanel.__nde9186c65e245920356fb073.__nb235c1e93c71e7796b98d39c;
+        FClassParent = Borland.Vcl.ExtCtrls.TCustomPanel.ClassRef.Instance;
       }
 
       static ClassRef()
@@ -276,7 +276,7 @@ namespace AdvNavBar
         Instance = new ClassRef();
       }
 
-      public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner)
+      public override object Create(System.ComponentModel.Component AOwner)
       {
         return new TAdvNavBarPanel(AOwner);
       }
@@ -287,14 +287,14 @@ namespace AdvNavBar
   {
     [CLSCompliant(false)]
     [System.Runtime.InteropServices.ComVisible(false)]
-    public class ClassRef : Borland.Vcl.Controls.TCustomControl.__ne1bc425ae503256f31391d25
+    public class ClassRef : Borland.Vcl.Controls.TCustomControl.ClassRef
     {
       public static ClassRef Instance;
 
       public ClassRef()
       {
         FInstanceTypeHandle = typeof(TAdvNavBar).TypeHandle;
-        FClassParent = Borland.Vcl.Controls.TCustomControl.__ne1bc425ae503256f31391d25.__nb235c1e93c71e7796b98d39c;
+        FClassParent = Borland.Vcl.Controls.TCustomControl.ClassRef.Instance;
       }
 
       static ClassRef()
@@ -302,7 +302,7 @@ namespace AdvNavBar
         Instance = new ClassRef();
       }
 
-      public override object __n44d8890f883820620ec58307(System.ComponentModel.Component Aowner)
+      public override object Create(System.ComponentModel.Component Aowner)
       {
         return new TAdvNavBar(Aowner);
       }

@@ -7,7 +7,7 @@ namespace AdvNavBarReg
     public static void Register()
     {
       string Page = "BRIRENEX";
-      Borland.Delphi.System.__na21253d601aa31a4612b438b[] Classes = new Borland.Delphi.System.__na21253d601aa31a4612b438b[1];
+      Borland.Delphi.System.TClass[] Classes = new Borland.Delphi.System.TClass[1];
       Classes[0] = TAdvNavBar.ClassRef.Instance;
       Borland.Vcl.Classes.Unit.RegisterComponents(Page, Classes);
       Borland.Vcl.Classes.Unit.RegisterClass(TAdvNavBarPanel.ClassRef.Instance);

@@ -64,14 +64,14 @@ namespace AdvNavBarRegDE
 
     [System.Runtime.InteropServices.ComVisible(false)]
     [CLSCompliant(false)]
-    public class ClassRef : TDefaultEditor.__nf1fa68e3a089feab30addd2b
+    public class ClassRef : TDefaultEditor.ClassRef
     {
       public static ClassRef Instance;
 
       public ClassRef()
       {
         FInstanceTypeHandle = typeof(TAdvNavBarEditor).TypeHandle;
-        FClassParent = TDefaultEditor.__nf1fa68e3a089feab30addd2b.__nb235c1e93c71e7796b98d39c;
+        FClassParent = TDefaultEditor.ClassRef.Instance;
       }
 
       static ClassRef()
@@ -79,7 +79,7 @@ namespace AdvNavBarRegDE
         Instance = new ClassRef();
       }
 
-      public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AComponent, IDesigner ADesigner)
+      public override object Create(System.ComponentModel.Component AComponent, IDesigner ADesigner)
       {
         return new TAdvNavBarEditor(AComponent, ADesigner);
       }
@@ -138,14 +138,14 @@ namespace AdvNavBarRegDE
 
     [System.Runtime.InteropServices.ComVisible(false)]
     [CLSCompliant(false)]
-    public class ClassRef : TDefaultEditor.__nf1fa68e3a089feab30addd2b
+    public class ClassRef : TDefaultEditor.ClassRef
     {
       public static ClassRef Instance;
 
       public ClassRef()
       {
         FInstanceTypeHandle = typeof(TAdvNavBarPanelEditor).TypeHandle;
-        FClassParent = TDefaultEditor.__nf1fa68e3a089feab30addd2b.__nb235c1e93c71e7796b98d39c;
+        FClassParent = TDefaultEditor.ClassRef.Instance;
       }
 
       static ClassRef()
@@ -153,7 +153,7 @@ namespace AdvNavBarRegDE
         Instance = new ClassRef();
       }
 
-      public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AComponent, IDesigner ADesigner)
+      public override object Create(System.ComponentModel.Component AComponent, IDesigner ADesigner)
       {
         return new TAdvNavBarPanelEditor(AComponent, ADesigner);
       }
