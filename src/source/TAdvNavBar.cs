@@ -462,7 +462,7 @@ namespace AdvNavBar {
     internal void SetActiveTabIndex(int Value) {
       Boolean BoolResult;
 
-      if ( ((int)TComponentHelper.get_ComponentState(this) & 1) != 0 )
+      if ( (TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) != 0 )
         FActiveTabIndex = Value;
       if ( Value < 0 ) {
         FActiveTabIndex = -1;
@@ -495,7 +495,7 @@ namespace AdvNavBar {
       TRect r;
 
       r = GetSpliterRect();
-      return (int)Borland.Vcl.Windows.Unit.PtInRect(ref r,P) != 0;
+      return Borland.Vcl.Windows.Unit.PtInRect(ref r,P) != 0;
     }
 
     internal bool MoveSplitterTo(int Y) {
@@ -630,7 +630,7 @@ namespace AdvNavBar {
       R = GetFixedTabRect();
       P = Borland.Vcl.Types.Unit.Point(X,Y);
       R.Right = R.Left+20;
-      return (int)Borland.Vcl.Windows.Unit.PtInRect(ref R,P) != 0;
+      return Borland.Vcl.Windows.Unit.PtInRect(ref R,P) != 0;
     }
 
     internal bool PtOnScrollRightBtn(int X, int Y) {
@@ -642,7 +642,7 @@ namespace AdvNavBar {
       if ( FPopupIndicator )
         R.Right = R.Right-20-1;
       R.Left = R.Right-20;
-      return (int)Borland.Vcl.Windows.Unit.PtInRect(ref R,P) != 0;
+      return Borland.Vcl.Windows.Unit.PtInRect(ref R,P) != 0;
     }
 
     internal bool PtOnPopupIndicator(int X, int Y) {
@@ -655,7 +655,7 @@ namespace AdvNavBar {
         R = GetFixedTabRect();
         P = Borland.Vcl.Types.Unit.Point(X,Y);
         R.Left = R.Right - 20-1;
-        ResultVal = (int)Borland.Vcl.Windows.Unit.PtInRect(ref R,P) != 0;
+        ResultVal = Borland.Vcl.Windows.Unit.PtInRect(ref R,P) != 0;
       }
       return ResultVal;
     }
@@ -753,11 +753,11 @@ namespace AdvNavBar {
       int TempCount;
 
       if ( Value >= 0 )
-        if ( (((int)TComponentHelper.get_ComponentState(this) & 16) != 0 && ((int)TComponentHelper.get_ComponentState(this) & 1) == 0) || FPropertiesLoaded ) {
+        if ( ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0 && (TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) == 0) || FPropertiesLoaded ) {
           TempCount = FSpliterPosition - Value;
           MoveSplitterInTabs(TempCount);
         }
-        else if ( ((int)TComponentHelper.get_ComponentState(this) & 1) != 0 && !FPropertiesLoaded )
+        else if ( (TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) != 0 && !FPropertiesLoaded )
           FTempSpliterPos = Value;
     }
 
@@ -956,7 +956,7 @@ namespace AdvNavBar {
         FImages = null;
         Invalidate();
       }
-      if ( (AOperation == TOperation.opRemove) && ((int)TComponentHelper.get_ComponentState(this) & 8) == 0 ) {
+      if ( (AOperation == TOperation.opRemove) && (TComponentHelper.get_ComponentState(this) & TComponentState.csDestroying) == 0 ) {
         i = 0;
         while ( (i < FAdvNavBarPanel.Count) ) {
           if ( object.Equals(FAdvNavBarPanel.get_Items(i),AComponent) )
@@ -1004,7 +1004,7 @@ namespace AdvNavBar {
       int Value;
 
       base.MouseDown(Button,Shift,X,Y);
-      if ( ((int)TComponentHelper.get_ComponentState(this) & 16) != 0 ) {
+      if ( (TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0 ) {
         Value = IndexOfTabAt(X,Y);
         if ( Value >= 0 )
           ActiveTabIndex = Value;
@@ -1038,7 +1038,7 @@ namespace AdvNavBar {
       int Value, TempIndex;
 
       base.MouseMove(Shift,X,Y);
-      if ( ((int)TComponentHelper.get_ComponentState(this) & 16) == 0 ) {
+      if ( (TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0 ) {
         if ( PtOnSpliter(Borland.Vcl.Types.Unit.Point(X,Y)) ) {
           if ( !FMouseCaptured ) {
             FOldCursor = Borland.Vcl.Forms.Unit.Screen.Cursor;
@@ -1120,7 +1120,7 @@ namespace AdvNavBar {
 
     [MessageMethod(45076)]
     public virtual void CMMouseLeave(ref TMessage Message) {
-      if ( ((int)TComponentHelper.get_ComponentState(this) & 16) == 0 ) {
+      if ( (TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0 ) {
         if ( FHoverTabIndex >= 0 ) {
           int TempIndex;
 
@@ -1290,7 +1290,7 @@ namespace AdvNavBar {
     public void InsertAdvNavBarPanel(TAdvNavBarPanel Value) {
       int Index;
 
-      if ( (((int)TComponentHelper.get_ComponentState(this) & 16) != 0 && ((int)TComponentHelper.get_ComponentState(this) & 1) == 0) || FPropertiesLoaded ) {
+      if ( ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0 && (TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) == 0) || FPropertiesLoaded ) {
         Index = FAdvNavBarPanel.Add(Value);
         Value.FAdvNavBar = this;
         MoveSplitterInTabs(-1);
@@ -1347,7 +1347,7 @@ namespace AdvNavBar {
       Pos = Borland.Vcl.Types.Unit.Point(X,Y);
       for ( i = 0; i <= FAdvNavBarPanel.Count-1; i++ ) {
         TabRect = CaptionTabRect(i);
-        if ( (int)Borland.Vcl.Windows.Unit.PtInRect(ref TabRect,Pos) != 0 ) {
+        if ( Borland.Vcl.Windows.Unit.PtInRect(ref TabRect,Pos) != 0 ) {
           ResultVal = i;
           break;
         }
@@ -1368,7 +1368,7 @@ namespace AdvNavBar {
           MinIndex = FixedBtnMinIndex();
           for ( i = MaxIndex; i >= MinIndex; i-- ) {
             TabRect = FixedTabButtonRect(i);
-            if ( (int)Borland.Vcl.Windows.Unit.PtInRect(ref TabRect,Pos) != 0 ) {
+            if ( Borland.Vcl.Windows.Unit.PtInRect(ref TabRect,Pos) != 0 ) {
               ResultVal = i;
               break;
             }
