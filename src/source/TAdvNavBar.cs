@@ -941,7 +941,7 @@ namespace AdvNavBar {
       return CaptionRect;
     }
 
-    [MessageMethod(45084)]
+    [MessageMethod(Borland.Vcl.Messages.Unit.CM_DESIGNHITTEST)]
     public virtual void CMDesignHitTest(ref TWMMouse Msg) {
       if ( Msg.YPos >= FSeparatorLine && Borland.Vcl.Windows.Unit.GetAsyncKeyState(Borland.Vcl.Windows.Unit.VK_LBUTTON) != 0 )
         Msg.Result = 1;
@@ -1118,7 +1118,7 @@ namespace AdvNavBar {
       }
     }
 
-    [MessageMethod(45076)]
+    [MessageMethod(Borland.Vcl.Messages.Unit.CM_MOUSELEAVE)]
     public virtual void CMMouseLeave(ref TMessage Message) {
       if ( (TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) == 0 ) {
         if ( FHoverTabIndex >= 0 ) {
@@ -1143,12 +1143,12 @@ namespace AdvNavBar {
       }
     }
 
-    [MessageMethod(20)]
+    [MessageMethod(Borland.Vcl.Messages.Unit.WM_ERASEBKGND)]
     public virtual void WMEraseBkGnd(ref TMessage Message) {
       Message.Result = 1;
     }
 
-    [MessageMethod(5)]
+    [MessageMethod(Borland.Vcl.Messages.Unit.WM_SIZE)]
     public virtual void WMSize(ref TWMSize Message) {
       SetAllAdvNavBarPanelPosition();
     }
