@@ -185,7 +185,7 @@ namespace AdvNavBar
 				H = 0;
 				for (int i = 1, stop = Sections.Count; i <= stop; i++)
 				{
-					if ((P.Y > H) && (P.Y < (H + 16)))
+					if ((P.Y > H) && (P.Y < (H + Unit.SectionHeight)))
 					{
 						if (i > 1)
 						{
@@ -213,7 +213,7 @@ namespace AdvNavBar
 				Borland.Vcl.Windows.Unit.SetCursor(Borland.Vcl.Forms.Unit.Screen.get_Cursors((int)Cursor));
 				for (int i = 1, stop = Sections.Count; i <= stop; i++)
 				{
-					if ((P.Y > H) && (P.Y < (H + 16)))
+					if ((P.Y > H) && (P.Y < (H + Unit.SectionHeight)))
 					{
 						if (i > 1) Borland.Vcl.Windows.Unit.SetCursor(Borland.Vcl.Forms.Unit.Screen.get_Cursors(Borland.Vcl.Controls.Unit.crVSplit));
 						break;
@@ -239,7 +239,7 @@ namespace AdvNavBar
 			if (((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0) && FSizing)
 			{
 				int D = Y - FSizeY;
-				if ((FSizeHeight + D) > 16) (Sections.get_Items(FSizeSection - 1) as TAdvNavBarPanelSection).Height = FSizeHeight + D;
+				if ((FSizeHeight + D) > Unit.SectionHeight) (Sections.get_Items(FSizeSection - 1) as TAdvNavBarPanelSection).Height = FSizeHeight + D;
 			}
 		}
 
@@ -258,7 +258,7 @@ namespace AdvNavBar
 			{
 				for (int i = 1, stop = Sections.Count; i <= stop; i++)
 				{
-					if ((Y > H) && (Y < (H + 16)))
+					if ((Y > H) && (Y < (H + Unit.SectionHeight)))
 					{
 						if (i > 1)
 						{
@@ -300,10 +300,10 @@ namespace AdvNavBar
 			int Y = 0;
 			for (int i = 1, stop = Sections.Count; i <= stop; i++)
 			{
-				Unit.DrawGradient(Canvas, AdvNavBar.SectionColor, AdvNavBar.SectionColorTo, 16, Borland.Vcl.Types.Unit.Rect(0, Y, Width, Y + 16), false);
+				Unit.DrawGradient(Canvas, AdvNavBar.SectionColor, AdvNavBar.SectionColorTo, 16, Borland.Vcl.Types.Unit.Rect(0, Y, Width, Y + Unit.SectionHeight), false);
 				Canvas.Pen.Color = AdvNavBar.BorderColor;
-				Canvas.MoveTo(0, Y + 16);
-				Canvas.LineTo(Width, Y + 16);
+				Canvas.MoveTo(0, Y + Unit.SectionHeight);
+				Canvas.LineTo(Width, Y + Unit.SectionHeight);
 				Canvas.Pen.Color = AdvNavBar.SectionColorTo;
 				Canvas.MoveTo(0, Y);
 				Canvas.LineTo(Width, Y);

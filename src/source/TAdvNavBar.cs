@@ -118,7 +118,7 @@ namespace AdvNavBar {
       Canvas.Rectangle(CaptionTabRct);
       if ( Index == FActiveTabIndex ) {
         Canvas.Font.Assign(CaptionFont);
-        Canvas.TextOut(8,(27-Canvas.TextHeight("gh"))/2,(FAdvNavBarPanel.get_Items(Index) as TAdvNavBarPanel).Caption);
+        Canvas.TextOut(8,(Unit.CaptionHeight-Canvas.TextHeight("gh"))/2,(FAdvNavBarPanel.get_Items(Index) as TAdvNavBarPanel).Caption);
         if ( Index == FHoverTabIndex ) {
           TopColor = FDownTabColor;
           BottomColor = FDownTabColorTo;
@@ -186,10 +186,10 @@ namespace AdvNavBar {
     internal void DrawCaption() {
       if ( (int)FCaptionColorTo != 536870911 )
         Unit.DrawGradient(Canvas,FCaptionColor,FCaptionColorTo,64,
-                     Borland.Vcl.Types.Unit.Rect(1,1,Width-1,27),DefaultGradientDirection == TGradientDirection.gdHorizontal);
+                     Borland.Vcl.Types.Unit.Rect(1,1,Width-1,Unit.CaptionHeight),DefaultGradientDirection == TGradientDirection.gdHorizontal);
       else {
         Canvas.Brush.Color = FCaptionColor;
-        Canvas.Rectangle(1,1,Width-1,27);
+        Canvas.Rectangle(1,1,Width-1,Unit.CaptionHeight);
       }
     }
 
@@ -215,7 +215,7 @@ namespace AdvNavBar {
       if ( Index == FActiveTabIndex ) {
         Canvas.Font.Assign(CaptionFont);
         Canvas.Brush.Style = TBrushStyle.bsClear;
-        Canvas.TextOut(8,(27-Canvas.TextHeight("gh"))/2,(FAdvNavBarPanel.get_Items(Index) as TAdvNavBarPanel).Caption);
+        Canvas.TextOut(8,(Unit.CaptionHeight-Canvas.TextHeight("gh"))/2,(FAdvNavBarPanel.get_Items(Index) as TAdvNavBarPanel).Caption);
         if ( Index == FHoverTabIndex ) {
           TopColor = DownTabColor;
           BottomColor = DownTabColorTo;
@@ -273,7 +273,7 @@ namespace AdvNavBar {
         MouseRect.Left = MouseRect.Left+1;
         MouseRect.Top = MouseRect.Top+1;
         MouseRect.Bottom = MouseRect.Bottom - 2;
-        MouseRect.Right = MouseRect.Left+20;
+        MouseRect.Right = MouseRect.Left+Unit.ScrollerWidth;
         if ( Enabled ) {
           if ( FScrollerHoverLeftBtn ) {
             if ( FScrollerDownLeftBtn )
@@ -313,8 +313,8 @@ namespace AdvNavBar {
         MouseRect.Top = MouseRect.Top+1;
         MouseRect.Bottom = MouseRect.Bottom - 2;
         if ( FPopupIndicator )
-          MouseRect.Right = MouseRect.Right - 20;
-        MouseRect.Left = MouseRect.Right - 20;
+          MouseRect.Right = MouseRect.Right - Unit.IndicatorWidth;
+        MouseRect.Left = MouseRect.Right - Unit.ScrollerWidth;
         MouseRect.Right = MouseRect.Right -1;
         if ( Enabled ) {
           if ( FScrollerHoverRightBtn ) {
@@ -330,8 +330,8 @@ namespace AdvNavBar {
           Canvas.Font.Style = TFontStyles.fsBold;
           Canvas.Font.Color = (TColor)0;
           Canvas.Font.Size = 8;
-          Canvas.TextOut(MouseRect.Right-20+6,MouseRect.Top+8,">");
-          Canvas.TextOut(MouseRect.Right-20+10,MouseRect.Top+8,">");
+          Canvas.TextOut(MouseRect.Right-Unit.ScrollerWidth+6,MouseRect.Top+8,">");
+          Canvas.TextOut(MouseRect.Right-Unit.ScrollerWidth+10,MouseRect.Top+8,">");
         }
         else {
           Unit.DrawGradient(Canvas,DefaultTabColor,DefaultTabColorTo,16,MouseRect,false);
@@ -340,8 +340,8 @@ namespace AdvNavBar {
           Canvas.Font.Style = TFontStyles.fsBold;
           Canvas.Font.Color = (TColor)8421504;
           Canvas.Font.Size = 8;
-          Canvas.TextOut(MouseRect.Right-20+6,MouseRect.Top+8,">");
-          Canvas.TextOut(MouseRect.Right-20+10,MouseRect.Top+8,">");
+          Canvas.TextOut(MouseRect.Right-Unit.ScrollerWidth+6,MouseRect.Top+8,">");
+          Canvas.TextOut(MouseRect.Right-Unit.ScrollerWidth+10,MouseRect.Top+8,">");
         }
       }
     }
@@ -354,7 +354,7 @@ namespace AdvNavBar {
         MouseRect.Top = MouseRect.Top+1;
         MouseRect.Bottom = MouseRect.Bottom-2;
         MouseRect.Right = MouseRect.Right-1;
-        MouseRect.Left = MouseRect.Right-20;
+        MouseRect.Left = MouseRect.Right-Unit.IndicatorWidth;
         if ( FPopupIndicatorHover ) {
           if ( FPopupIndicatorDown )
             Unit.DrawGradient(Canvas,DownTabColor,DownTabColorTo,16,MouseRect,false);
@@ -377,8 +377,8 @@ namespace AdvNavBar {
         Canvas.Font.Style = TFontStyles.fsBold;
         Canvas.Font.Color = (TColor)0;
         Canvas.Font.Size = 8;
-        Canvas.TextOut(MouseRect.Right-20+6,MouseRect.Top+6,">");
-        Canvas.TextOut(MouseRect.Right-20+9,MouseRect.Top+6,">");
+        Canvas.TextOut(MouseRect.Right-Unit.IndicatorWidth+6,MouseRect.Top+6,">");
+        Canvas.TextOut(MouseRect.Right-Unit.IndicatorWidth+9,MouseRect.Top+6,">");
       }
     }
 
@@ -517,7 +517,7 @@ namespace AdvNavBar {
       if ( TabCount != 0 ) {
         CurPos = FSpliterPosition;
         if ( TabCount < 0 )	{
-          if ( FSeparatorLine < 27+CaptionTabHeight+3+2+MinClientHeight )
+          if ( FSeparatorLine < Unit.CaptionHeight+CaptionTabHeight+3+2+MinClientHeight )
             TabCount = 0;
           MoveCount = FAdvNavBarPanel.Count - FDisplayCaptionTabsCount;
           if ( MoveCount <= 0 )
@@ -575,14 +575,14 @@ namespace AdvNavBar {
       if ( index <= MaxIndexBtn && index >= MinIndexBtn ) {
         R = GetFixedTabRect();
         if ( FPopupIndicator )
-          R.Right = R.Right-20;
+          R.Right = R.Right-Unit.IndicatorWidth;
         if ( BottomIconAlign == TBottomIconAlign.biLeft )
-          TopPos = FFixedBtnMargin + Math.Abs(FixedBtnMaxIndex()-index)*24;
+          TopPos = FFixedBtnMargin + Math.Abs(FixedBtnMaxIndex()-index)*Unit.FixedBtnWidth;
         else {
-          TopPos = R.Right-FFixedBtnMargin-24;
-          TopPos = TopPos - Math.Abs(FixedBtnMaxIndex()-index)*24;
+          TopPos = R.Right-FFixedBtnMargin-Unit.FixedBtnWidth;
+          TopPos = TopPos - Math.Abs(FixedBtnMaxIndex()-index)*Unit.FixedBtnWidth;
         }
-        ResultRect = Borland.Vcl.Types.Unit.Rect(TopPos,R.Top,TopPos+24,R.Bottom);
+        ResultRect = Borland.Vcl.Types.Unit.Rect(TopPos,R.Top,TopPos+Unit.FixedBtnWidth,R.Bottom);
       }
       return ResultRect;
     }
@@ -606,9 +606,9 @@ namespace AdvNavBar {
 
       TmpRect = GetFixedTabRect();
       if ( FPopupIndicator )
-        TmpRect.Right = TmpRect.Right-20-1;
+        TmpRect.Right = TmpRect.Right-Unit.IndicatorWidth-1;
       WidthTmpRect = TmpRect.Right-TmpRect.Left;
-      ResultVal = (WidthTmpRect-(FFixedBtnMargin << 1)) / 24;
+      ResultVal = (WidthTmpRect-(FFixedBtnMargin << 1)) / Unit.FixedBtnWidth;
       return ResultVal;
     }
 
@@ -616,10 +616,10 @@ namespace AdvNavBar {
       int ResultVal;
 
       if ( FScroller.Visible )
-        FFixedBtnMargin = FFixedBtnMargin-20;
+        FFixedBtnMargin = FFixedBtnMargin-Unit.ScrollerWidth;
       ResultVal = GetFixedTabButtonCount();
       if ( FScroller.Visible )
-        FFixedBtnMargin = FFixedBtnMargin+20;
+        FFixedBtnMargin = FFixedBtnMargin+Unit.ScrollerWidth;
       return ResultVal;
     }
 
@@ -629,7 +629,7 @@ namespace AdvNavBar {
 
       R = GetFixedTabRect();
       P = Borland.Vcl.Types.Unit.Point(X,Y);
-      R.Right = R.Left+20;
+      R.Right = R.Left+Unit.ScrollerWidth;
       return Borland.Vcl.Windows.Unit.PtInRect(ref R,P) != 0;
     }
 
@@ -640,8 +640,8 @@ namespace AdvNavBar {
       R = GetFixedTabRect();
       P = Borland.Vcl.Types.Unit.Point(X,Y);
       if ( FPopupIndicator )
-        R.Right = R.Right-20-1;
-      R.Left = R.Right-20;
+        R.Right = R.Right-Unit.IndicatorWidth-1;
+      R.Left = R.Right-Unit.ScrollerWidth;
       return Borland.Vcl.Windows.Unit.PtInRect(ref R,P) != 0;
     }
 
@@ -654,7 +654,7 @@ namespace AdvNavBar {
       if ( FPopupIndicator ) {
         R = GetFixedTabRect();
         P = Borland.Vcl.Types.Unit.Point(X,Y);
-        R.Left = R.Right - 20-1;
+        R.Left = R.Right - Unit.IndicatorWidth-1;
         ResultVal = Borland.Vcl.Windows.Unit.PtInRect(ref R,P) != 0;
       }
       return ResultVal;
@@ -662,7 +662,7 @@ namespace AdvNavBar {
 
     internal void ShowScrollButtons() {
       FScroller.Visible = true;
-      FFixedBtnMargin = FFixedBtnMargin+20;
+      FFixedBtnMargin = FFixedBtnMargin+Unit.ScrollerWidth;
       FScroller.Min = 0;
       FScroller.Position = 0;
       FScroller.Max = FAdvNavBarPanel.Count-FDisplayCaptionTabsCount-GetFixedTabButtonCount();
@@ -670,7 +670,7 @@ namespace AdvNavBar {
 
     internal void HideScrollButtons() {
       FScroller.Visible = false;
-      FFixedBtnMargin = FFixedBtnMargin-20;
+      FFixedBtnMargin = FFixedBtnMargin-Unit.ScrollerWidth;
     }
 
     internal void ScrollLeftBtnClick() {
@@ -1214,9 +1214,9 @@ namespace AdvNavBar {
       base.GetClientRect();
       Result = new TRect();
       Result.Left = 1;
-      Result.Top = 27;
+      Result.Top = Unit.CaptionHeight;
       Result.Right = Result.Left+Width-2;
-      Result.Bottom = Result.Top+FSeparatorLine-3-27;
+      Result.Bottom = Result.Top+FSeparatorLine-3-Unit.CaptionHeight;
       return Result;
     }
 
