@@ -184,7 +184,7 @@ namespace AdvNavBar {
     }
 
     internal void DrawCaption() {
-      if ( (int)FCaptionColorTo != 536870911 )
+      if ( FCaptionColorTo != Borland.Vcl.Graphics.Unit.clNone )
         Unit.DrawGradient(Canvas,FCaptionColor,FCaptionColorTo,64,
                      Borland.Vcl.Types.Unit.Rect(1,1,Width-1,Unit.CaptionHeight),DefaultGradientDirection == TGradientDirection.gdHorizontal);
       else {
@@ -399,8 +399,8 @@ namespace AdvNavBar {
 
       SpliterRect = GetSpliterRect();
       Unit.DrawGradient(Canvas,FSplitterColor,FSplitterColorTo,16,SpliterRect,false);
-      Canvas.Pen.Color = (TColor)16777215;
-      Canvas.Brush.Color = (TColor)16777215;
+      Canvas.Pen.Color = Borland.Vcl.Graphics.Unit.clWhite;
+      Canvas.Brush.Color = Borland.Vcl.Graphics.Unit.clWhite;
       SpliterRect.Top = SpliterRect.Top+2;
       xp = (Width-34) / 2;
       SpliterRect.Left = xp+1;
@@ -830,7 +830,7 @@ namespace AdvNavBar {
         case TAdvNavBarStyle.esOffice2003Blue:
           CaptionColor = (TColor)14059353;
           CaptionColorTo = (TColor)9648131;
-          CaptionFont.Color = (TColor)16777215;
+          CaptionFont.Color = Borland.Vcl.Graphics.Unit.clWhite;
           Font.Color = (TColor)0;
           ActiveColor = (TColor)9758459;
           ActiveColorTo = (TColor)1414638;
@@ -850,7 +850,7 @@ namespace AdvNavBar {
         case TAdvNavBarStyle.esOffice2003Olive:
           CaptionColor = (TColor)8569007;
           CaptionColorTo = (TColor)4487779;
-          CaptionFont.Color = (TColor)16777215;
+          CaptionFont.Color = Borland.Vcl.Graphics.Unit.clWhite;
           Font.Color = (TColor)0;
           ActiveColor = (TColor)9758459;
           ActiveColorTo = (TColor)1414638;
@@ -870,7 +870,7 @@ namespace AdvNavBar {
         case TAdvNavBarStyle.esOffice2003Silver:
           CaptionColor = (TColor)12428453;
           CaptionColorTo = (TColor)9794677;
-          CaptionFont.Color = (TColor)16777215;
+          CaptionFont.Color = Borland.Vcl.Graphics.Unit.clWhite;
           Font.Color = (TColor)0;
           ActiveColor = (TColor)9758459;
           ActiveColorTo = (TColor)1414638;
@@ -890,11 +890,11 @@ namespace AdvNavBar {
         case TAdvNavBarStyle.esOffice2003Classic:
           CaptionColor = (TColor)8421504;
           CaptionColorTo = (TColor)8421504;
-          CaptionFont.Color = (TColor)16777215;
+          CaptionFont.Color = Borland.Vcl.Graphics.Unit.clWhite;
           Font.Color = (TColor)0;
           ActiveColor = (TColor)14210516;
           ActiveColorTo = (TColor)14210516;
-          DefaultTabColor = (TColor)16777215;
+          DefaultTabColor = Borland.Vcl.Graphics.Unit.clWhite;
           DefaultTabColorTo = (TColor)13226453;
           DownTabColor = (TColor)11899525;
           DownTabColorTo = (TColor)11899525;
@@ -1231,9 +1231,9 @@ namespace AdvNavBar {
       FTempSpliterPos = 0;
       FCaptionTabHeight = 32;
       FCaptionColor = (TColor)8421504;
-      FCaptionColorTo = (TColor)536870911;
+      FCaptionColorTo = Borland.Vcl.Graphics.Unit.clNone;
       FDefaultTextColor = (TColor)0;
-      FDefaultTabColor = (TColor)16777215;
+      FDefaultTabColor = Borland.Vcl.Graphics.Unit.clWhite;
       FDefaultTabColorTo = unchecked((TColor)(-16777201));
       FActiveColor = (TColor)12632256;
       FActiveColorTo = (TColor)12632256;
@@ -1266,7 +1266,7 @@ namespace AdvNavBar {
       FPropertiesCreated = true;
       FCaptionFont = new TFont();
       FCaptionFont.Size = 11;
-      FCaptionFont.Color = (TColor)16777215;
+      FCaptionFont.Color = Borland.Vcl.Graphics.Unit.clWhite;
       FCaptionFont.Name = "Tahoma";
       FCaptionFont.Style = TFontStyles.fsBold;
       Style = TAdvNavBarStyle.esOffice2003Blue;
