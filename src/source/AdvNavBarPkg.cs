@@ -149,7 +149,7 @@ namespace AdvNavBar
 			if (!object.Equals(FAdvNavBar, null)) FAdvNavBar.Invalidate();
 		}
 
-		internal void SetFPanelIndex([In] int Value)
+		internal void SetPanelIndex([In] int Value)
 		{
 			if ((TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) != 0) FPanelIndex = Value;
 		}
@@ -468,7 +468,7 @@ namespace AdvNavBar
 			}
 			set
 			{
-				SetFPanelIndex(value);
+				SetPanelIndex(value);
 			}
 		}
 

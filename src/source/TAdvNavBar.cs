@@ -68,7 +68,7 @@ namespace AdvNavBar {
     internal TAdvNavBarStyle FStyle;
     internal TColor FSectionColorTo;
     internal TColor FSectionColor;
-    internal TOnPanelActivate FOnTPanelActivate;
+    internal TOnPanelActivate FOnPanelActivate;
     internal TSpliterMove FOnSpliterMove;
     internal bool FPopupIndicator;
     internal Borland.Vcl.Classes.TNotifyEvent FOnPopupMenuClick;
@@ -194,12 +194,12 @@ namespace AdvNavBar {
     }
 
     internal void DrawAllFixedTabButtons() {
-      int i, CenterPos;
+      int i, MinBtnIndex;
       int MaxBtnIndex;
 
       MaxBtnIndex = FixedBtnMaxIndex();
-      CenterPos = FixedBtnMinIndex();
-      for ( i = MaxBtnIndex; i >= CenterPos; i-- )
+      MinBtnIndex = FixedBtnMinIndex();
+      for ( i = MaxBtnIndex; i >= MinBtnIndex; i-- )
         DrawFixedTabButton(i);
       if ( FScroller.Visible )
         DrawScrollButtons();
@@ -460,7 +460,7 @@ namespace AdvNavBar {
     }
 
     internal void SetActiveTabIndex(int Value) {
-      Boolean BoolResult;
+      Boolean Allow;
 
       if ( (TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) != 0 )
         FActiveTabIndex = Value;
@@ -469,9 +469,9 @@ namespace AdvNavBar {
         FActivePanel = null;
       }
       else if ( Value != FActiveTabIndex && Value >= 0 && Value < FAdvNavBarPanel.Count ) {
-        BoolResult = true;
-        if ( FOnTPanelActivate != null ) FOnTPanelActivate(this,FActiveTabIndex,Value,ref BoolResult);
-        if ( BoolResult ) {
+        Allow = true;
+        if ( FOnPanelActivate != null ) FOnPanelActivate(this,FActiveTabIndex,Value,ref Allow);
+        if ( Allow ) {
           if ( FActiveTabIndex >= 0 && FActiveTabIndex < FAdvNavBarPanel.Count )
             (FAdvNavBarPanel.get_Items(FActiveTabIndex) as TAdvNavBarPanel).Visible = false;
           FActiveTabIndex = Value;
@@ -566,7 +566,7 @@ namespace AdvNavBar {
     }
 
     internal TRect FixedTabButtonRect(int index) {
-      int MaxIndexBtn, MinIndexBtn, TopPos;
+      int MaxIndexBtn, MinIndexBtn, LeftPos;
       TRect ResultRect, R;
 
       ResultRect = Borland.Vcl.Types.Unit.Rect(0,0,0,0);
@@ -577,12 +577,12 @@ namespace AdvNavBar {
         if ( FPopupIndicator )
           R.Right = R.Right-Unit.IndicatorWidth;
         if ( BottomIconAlign == TBottomIconAlign.biLeft )
-          TopPos = FFixedBtnMargin + Math.Abs(FixedBtnMaxIndex()-index)*Unit.FixedBtnWidth;
+          LeftPos = FFixedBtnMargin + Math.Abs(FixedBtnMaxIndex()-index)*Unit.FixedBtnWidth;
         else {
-          TopPos = R.Right-FFixedBtnMargin-Unit.FixedBtnWidth;
-          TopPos = TopPos - Math.Abs(FixedBtnMaxIndex()-index)*Unit.FixedBtnWidth;
+          LeftPos = R.Right-FFixedBtnMargin-Unit.FixedBtnWidth;
+          LeftPos = LeftPos - Math.Abs(FixedBtnMaxIndex()-index)*Unit.FixedBtnWidth;
         }
-        ResultRect = Borland.Vcl.Types.Unit.Rect(TopPos,R.Top,TopPos+Unit.FixedBtnWidth,R.Bottom);
+        ResultRect = Borland.Vcl.Types.Unit.Rect(LeftPos,R.Top,LeftPos+Unit.FixedBtnWidth,R.Bottom);
       }
       return ResultRect;
     }
@@ -762,7 +762,7 @@ namespace AdvNavBar {
     }
 
     internal void SetActivePanel(TAdvNavBarPanel Value) {
-      Boolean BoolResult;
+      Boolean Allow;
       int SelValue;
 
       if ( Value == null ) {
@@ -772,9 +772,9 @@ namespace AdvNavBar {
       else if ( !(Value == FActivePanel) ) {
         SelValue = FAdvNavBarPanel.IndexOf(Value);
         if ( SelValue < 0 ) throw new Exception("Invalid AdvNavBarPanel");
-        BoolResult = true;
-        if ( FOnTPanelActivate != null ) FOnTPanelActivate(this,FActiveTabIndex,SelValue,ref BoolResult);
-        if ( BoolResult ) {
+        Allow = true;
+        if ( FOnPanelActivate != null ) FOnPanelActivate(this,FActiveTabIndex,SelValue,ref Allow);
+        if ( Allow ) {
           FActiveTabIndex = SelValue;
           FActivePanel     = Value;
           ShowAdvNavBarPanel(FActiveTabIndex);
@@ -929,11 +929,11 @@ namespace AdvNavBar {
 
     protected internal TRect CaptionTabRect(int Index) {
       TRect CaptionRect;
-      int Temp;
+      int FirstTabIndex;
 
       CaptionRect = Borland.Vcl.Types.Unit.Rect(0,0,0,0);
-      Temp = Math.Abs(FAdvNavBarPanel.Count-FDisplayCaptionTabsCount);
-      if ( Index >= Temp ) {
+      FirstTabIndex = Math.Abs(FAdvNavBarPanel.Count-FDisplayCaptionTabsCount);
+      if ( Index >= FirstTabIndex ) {
         Index = Math.Abs(FAdvNavBarPanel.Count-FDisplayCaptionTabsCount-Index);
         CaptionRect = Borland.Vcl.Types.Unit.Rect(0,Height-(Index+1+1)*CaptionTabHeight-1,Width,
                                     Height-(Index+1+1)*CaptionTabHeight+CaptionTabHeight);
@@ -1220,7 +1220,7 @@ namespace AdvNavBar {
       return Result;
     }
 
-    public TAdvNavBar(Component Aowner) : base(Aowner) {
+    public TAdvNavBar(Component AOwner) : base(AOwner) {
       Height = 300;
       Width = 250;
       FBorderColor = (TColor)8421504;
@@ -1623,9 +1623,9 @@ namespace AdvNavBar {
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public AdvNavBar.TOnPanelActivate get_OnPanelActivate() { return FOnTPanelActivate; }
+    public AdvNavBar.TOnPanelActivate get_OnPanelActivate() { return FOnPanelActivate; }
     [MethodImpl(MethodImplOptions.Synchronized)]
-    public void set_OnPanelActivate(AdvNavBar.TOnPanelActivate Value) { FOnTPanelActivate = Value; }
+    public void set_OnPanelActivate(AdvNavBar.TOnPanelActivate Value) { FOnPanelActivate = Value; }
 
     public event AdvNavBar.TOnPanelActivate OnPanelActivate {
       [MethodImpl(MethodImplOptions.Synchronized)]

@@ -44,7 +44,7 @@ namespace AdvNavBar
                       stepG = (double)dG / Steps,
                       stepB = (double)dB / Steps;
 
-        double Height = Direction ? (double)(R.Right - R.Left) / (double)Steps : (double)(R.Bottom - R.Top) / (double)Steps;
+        double StepSize = Direction ? (double)(R.Right - R.Left) / (double)Steps : (double)(R.Bottom - R.Top) / (double)Steps;
         Idx = 0;
         Steps -= 1;
 
@@ -53,17 +53,17 @@ namespace AdvNavBar
             R2 = (int)(R1 + (Int64)Math.Round(Idx * stepR));
             G2 = (int)(G1 + (Int64)Math.Round(Idx * stepG));
             B2 = (int)(B1 + (Int64)Math.Round(Idx * stepB));
-            SPos = (UInt16)((Int64)Math.Round(Idx * Height));
+            SPos = (UInt16)((Int64)Math.Round(Idx * StepSize));
 
             Canvas.Pen.Color = (Borland.Vcl.Graphics.TColor)(R2 + (256 * G2) + (65536 * B2));
             Canvas.Brush.Color = Canvas.Pen.Color;
             if (Direction)
             {
-                Canvas.Rectangle(R.Left + SPos, R.Top, (int)(R.Left + SPos + (Int64)Math.Round(Height) + 1), R.Bottom);
+                Canvas.Rectangle(R.Left + SPos, R.Top, (int)(R.Left + SPos + (Int64)Math.Round(StepSize) + 1), R.Bottom);
             }
             else
             {
-                Canvas.Rectangle(R.Left, R.Top + SPos, R.Right, (int)(R.Top + SPos + (Int64)Math.Round(Height) + 1));
+                Canvas.Rectangle(R.Left, R.Top + SPos, R.Right, (int)(R.Top + SPos + (Int64)Math.Round(StepSize) + 1));
             }
 
             ++Idx;
@@ -302,9 +302,9 @@ namespace AdvNavBar
         Instance = new ClassRef();
       }
 
-      public override object Create(System.ComponentModel.Component Aowner)
+      public override object Create(System.ComponentModel.Component AOwner)
       {
-        return new TAdvNavBar(Aowner);
+        return new TAdvNavBar(AOwner);
       }
     }
   }
