@@ -499,14 +499,13 @@ namespace AdvNavBar {
     }
 
     internal bool MoveSplitterTo(int Y) {
-      int Temp1, Temp2;
+      int Distance;
       bool ChangeValue;
 
       ChangeValue = false;
-      Temp2 = GetSpliterRect().Top;
-      Temp1 = Y - Temp2;
-      if ( Math.Abs(Temp1) >= FCaptionTabHeight )
-        ChangeValue = MoveSplitterInTabs(Temp1/FCaptionTabHeight) > 0;
+      Distance = Y - GetSpliterRect().Top;
+      if ( Math.Abs(Distance) >= FCaptionTabHeight )
+        ChangeValue = MoveSplitterInTabs(Distance/FCaptionTabHeight) > 0;
       return ChangeValue;
     }
 
@@ -724,15 +723,14 @@ namespace AdvNavBar {
 
     internal void SetMinClientHeight(int Value) {
       TRect ClRct;
-      int nH, TmpVal;
+      int nH;
 
       if ( Value > 20 ) {
         FMinClientHeight = Value;
         ClRct = GetClientRect();
         nH = ClRct.Bottom - ClRct.Top;
         if ( nH < FMinClientHeight ) {
-          TmpVal = FMinClientHeight - nH;
-          SetBounds(Left,Top,Width,Height + TmpVal);
+          SetBounds(Left,Top,Width,Height + FMinClientHeight - nH);
         }
       }
     }
@@ -750,12 +748,9 @@ namespace AdvNavBar {
     }
 
     internal void SetSpliterPosition(int Value) {
-      int TempCount;
-
       if ( Value >= 0 )
         if ( ((TComponentHelper.get_ComponentState(this) & TComponentState.csDesigning) != 0 && (TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) == 0) || FPropertiesLoaded ) {
-          TempCount = FSpliterPosition - Value;
-          MoveSplitterInTabs(TempCount);
+          MoveSplitterInTabs(FSpliterPosition - Value);
         }
         else if ( (TComponentHelper.get_ComponentState(this) & TComponentState.csLoading) != 0 && !FPropertiesLoaded )
           FTempSpliterPos = Value;

@@ -44,7 +44,7 @@ namespace AdvNavBar
                       stepG = (double)dG / Steps,
                       stepB = (double)dB / Steps;
 
-        double StepSize = Direction ? (double)(R.Right - R.Left) / (double)Steps : (double)(R.Bottom - R.Top) / (double)Steps;
+        double StepSize = Direction ? (double)(R.Right - R.Left) / Steps : (double)(R.Bottom - R.Top) / Steps;
         Idx = 0;
         Steps -= 1;
 

@@ -6,10 +6,7 @@ namespace AdvNavBarReg
   {
     public static void Register()
     {
-      string Page = "BRIRENEX";
-      Borland.Delphi.System.TClass[] Classes = new Borland.Delphi.System.TClass[1];
-      Classes[0] = TAdvNavBar.ClassRef.Instance;
-      Borland.Vcl.Classes.Unit.RegisterComponents(Page, Classes);
+      Borland.Vcl.Classes.Unit.RegisterComponents("BRIRENEX", new Borland.Delphi.System.TClass[] { TAdvNavBar.ClassRef.Instance });
       Borland.Vcl.Classes.Unit.RegisterClass(TAdvNavBarPanel.ClassRef.Instance);
     }
     public static void AdvNavBarReg()
